@@ -45,16 +45,19 @@ namespace dSynch2
                 strUninstProg = regHandler.getUninstallString("eSync").ToString();
             }
 
-            // If neither entry exists, FileName stays null and Start throws, so callers should
-            // check isOldVersionInstalled first.
+            // If neither entry exists, this throws, so callers should check isOldVersionInstalled
+            // first. A string naming no file is split into program and arguments.
             Process proc = new Process();
             ProcessStartInfo startInf = new ProcessStartInfo();
-            startInf.FileName = strUninstProg;
+            String[] command = System.IO.File.Exists(strUninstProg) ? new[] { strUninstProg } : strUninstProg.TrimStart('"').Split(new[] { strUninstProg[0] == '"' ? '"' : ' ' }, 2);
+            startInf.FileName = command[0];
+            startInf.Arguments = command.Length > 1 ? command[1] : "";
 
             proc.StartInfo = startInf;
             // The uninstaller starts without being awaited, so this returns while it is still
             // running.
             proc.Start();
+            proc.Dispose();
         }
 
 

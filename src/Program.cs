@@ -13,7 +13,7 @@ namespace dSynch2
             {
                 OldVersionHandler.moveRegistry(regHandler);
                 OldVersionHandler.startUninstall(regHandler);
-                Console.WriteLine("Old edition found: settings moved, uninstaller started.");
+                Console.WriteLine("Settings moved, uninstaller started.");
             }
             else Console.WriteLine("No old edition installed.");
         }

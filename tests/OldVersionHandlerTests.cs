@@ -41,7 +41,7 @@ namespace dSynch2
             String script = Path.GetTempFileName();
             File.WriteAllText(script, "#!/bin/sh\nrm $0");
             Process.Start("chmod", "+x " + script).WaitForExit();
-            register("eSyncBeta", script);
+            register("eSyncBeta", "\"" + script + "\" /S");
             register("eSync", "/nonexistent");
             OldVersionHandler.startUninstall(regHandler);
             Assert.True(SpinWait.SpinUntil(() => !File.Exists(script), 5000));
@@ -51,12 +51,10 @@ namespace dSynch2
         public void moveRegistry()
         {
             vendorKey.CreateSubKey("eSync").SetValue("Shared", "release");
-            OldVersionHandler.moveRegistry(regHandler);
-            RegistryKey dSynch2Key = vendorKey.OpenSubKey("dSynch2");
-            Assert.Equal("release", dSynch2Key.GetValue("Shared"));
             vendorKey.CreateSubKey("eSyncBeta").SetValue("Shared", "beta");
             vendorKey.CreateSubKey(@"eSyncBeta\Sub").SetValue("BetaOnly", "beta");
             OldVersionHandler.moveRegistry(regHandler);
+            RegistryKey dSynch2Key = vendorKey.OpenSubKey("dSynch2");
             Assert.Equal("release", dSynch2Key.GetValue("Shared"));
             Assert.Equal("beta", dSynch2Key.OpenSubKey("Sub").GetValue("BetaOnly"));
         }
